@@ -1,0 +1,7 @@
+namespace MockingBird.Web.Application
+{
+    public partial class _Default
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

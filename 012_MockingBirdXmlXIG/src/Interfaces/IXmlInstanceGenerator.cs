@@ -1,0 +1,16 @@
+using System.Xml;
+using System.Xml.Schema;
+
+using MockingBird.Xml.SampleGenerator;
+
+
+namespace MockingBird.Xml.XIG.Interfaces
+{
+    public interface IXmlInstanceGenerator
+    {
+        /// <summary>
+        /// Builds one sample document from the schema set, starting at the given root element.
+        /// </summary>
+        XmlDocument GenerateInstance(XmlSchemaSet schemaSet, XmlQualifiedName rootElementQName);
+    }
+}
