@@ -6,6 +6,7 @@ using MockingBird.Common.Infrastructure.DependencyResolution;
 using MockingBird.Common.Infrastructure.Logging;
 using MockingBird.Simulator.Framework.Configuration;
 using MockingBird.Simulator.Framework.Interfaces;
+using Unity;
 
 namespace MockingBird.Simulator.Framework.Persistence
 {
