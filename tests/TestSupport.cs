@@ -32,7 +32,10 @@ namespace MockingBird.Tests
                     repositoryRoot = Path.GetDirectoryName(repositoryRoot.TrimEnd('/'));
                 }
                 workingRoot = Path.Combine(Path.GetTempPath(), "mockingbird-tests-" + Guid.NewGuid().ToString("N"));
-                CopyFolder(Path.Combine(repositoryRoot, "config"), Path.Combine(workingRoot, "config"));
+                foreach (string folder in new[] { "config", "004_MockingBirdSimulatorInterceptors/web" })
+                {
+                    CopyFolder(Path.Combine(repositoryRoot, folder), Path.Combine(workingRoot, folder));
+                }
                 Directory.SetCurrentDirectory(workingRoot);
             }
             return workingRoot;

@@ -10,7 +10,8 @@ using MockingBird.Simulator.Framework.Configuration;
 using MockingBird.Simulator.Framework.Exceptions;
 using MockingBird.Simulator.Framework.Interfaces;
 using System.Diagnostics;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 
 namespace MockingBird.Simulator.Interceptors.Classic
 {
@@ -152,9 +153,9 @@ namespace MockingBird.Simulator.Interceptors.Classic
             // HttpContext.Current is used here, not the context passed to ProcessRequest.
             ExecContext = new ExecutionContext(simulationConfig, HttpContext.Current);
 
-            // Registered per thread so components resolved later on this thread receive the same
-            // execution context.
-            DependencyResolver.DefaultContainer.RegisterInstance(ExecContext, new PerThreadLifetimeManager());
+            // Registered so components resolved later for this request receive the same execution
+            // context; Unity 5 has no per-thread lifetime for instances, so each request replaces it.
+            DependencyResolver.DefaultContainer.RegisterInstance(ExecContext, new ExternallyControlledLifetimeManager());
         }
         
         private void ResolveLogger()
