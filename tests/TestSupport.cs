@@ -32,7 +32,7 @@ namespace MockingBird.Tests
                     repositoryRoot = Path.GetDirectoryName(repositoryRoot.TrimEnd('/'));
                 }
                 workingRoot = Path.Combine(Path.GetTempPath(), "mockingbird-tests-" + Guid.NewGuid().ToString("N"));
-                foreach (string folder in new[] { "config", "004_MockingBirdSimulatorInterceptors/web" })
+                foreach (string folder in new[] { "config", "004_MockingBirdSimulatorInterceptors/web", "011_MockingBirdWebApplication/web", "011_MockingBirdWebApplication/endpoints" })
                 {
                     CopyFolder(Path.Combine(repositoryRoot, folder), Path.Combine(workingRoot, folder));
                 }
