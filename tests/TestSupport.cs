@@ -17,6 +17,8 @@ namespace MockingBird.Tests
         internal const string CalculatorNs = "http://mockingbird/calculator";
         private static string workingRoot;
 
+        internal static string RepositoryRoot { get; private set; }
+
         /// <summary>
         /// Runs the tests from a scratch copy of the repository's data folders, so that relative
         /// settings resolve as they do for a program started from the repository root, and
@@ -31,6 +33,7 @@ namespace MockingBird.Tests
                 {
                     repositoryRoot = Path.GetDirectoryName(repositoryRoot.TrimEnd('/'));
                 }
+                RepositoryRoot = repositoryRoot;
                 workingRoot = Path.Combine(Path.GetTempPath(), "mockingbird-tests-" + Guid.NewGuid().ToString("N"));
                 foreach (string folder in new[] { "config", "004_MockingBirdSimulatorInterceptors/web", "011_MockingBirdWebApplication/web", "011_MockingBirdWebApplication/endpoints" })
                 {

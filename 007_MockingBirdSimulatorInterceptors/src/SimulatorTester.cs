@@ -116,7 +116,7 @@ namespace MockingBird.Simulator.Interceptors.Wcf.SimulatorTester
 
 		public void TestITwoWayVoid()
 		{
-			Console.WriteLine("Starting test TestIOneWay...");
+			Console.WriteLine("Starting test TestITwoWayVoid...");
 
 			ChannelFactory<ITwoWayVoidChannel> factory = new ChannelFactory<ITwoWayVoidChannel>("ITwoWayVoid");
 			ITwoWayVoidChannel channel = factory.CreateChannel();
