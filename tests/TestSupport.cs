@@ -1,4 +1,7 @@
 using System;
+using System.Configuration;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -40,8 +43,23 @@ namespace MockingBird.Tests
                     CopyFolder(Path.Combine(repositoryRoot, folder), Path.Combine(workingRoot, folder));
                 }
                 Directory.SetCurrentDirectory(workingRoot);
+                KeepClientConfiguration();
             }
             return workingRoot;
+        }
+
+        /// <summary>
+        /// Once System.Web starts (the WSDL reader starts it), Mono reads configuration as a web
+        /// application's, which outside a web server finds only the entry program's own config file:
+        /// the test host's here, not this assembly's. The client configuration is put back after
+        /// System.Web has started, which it does once.
+        /// </summary>
+        private static void KeepClientConfiguration()
+        {
+            FieldInfo configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+            object clientConfigSystem = configSystem.GetValue(null);
+            RuntimeHelpers.RunClassConstructor(typeof(System.Web.HttpRuntime).TypeHandle);
+            configSystem.SetValue(null, clientConfigSystem);
         }
 
         internal static ILogger Logger()

@@ -237,13 +237,13 @@ namespace MockingBird.Studio.UI
         /// </summary>
         private void SetOperationInference()
         {
-            String[] choices = new string[] { "SoapAction", "QueryString", "RequestRootElementMap", "SoapActionOperationMap" };
+            String[] choices = new string[] { "SoapAction", "QueryString", "RequestRootElementOperationMap", "SoapActionOperationMap" };
             this.cboOperationInference.Items.Clear();
             this.cboOperationInference.Items.AddRange(choices);
-            // Index 2 is "RequestRootElementMap" in the array above, and the strategy field below
+            // Index 2 is "RequestRootElementOperationMap" in the array above, and the strategy field below
             // is set to match it. If the array order changes, both lines must stay in step.
             cboOperationInference.SelectedIndex = 2;
-            inferenceStrategy = OperationInferenceStrategy.RequestRootElementMap;
+            inferenceStrategy = OperationInferenceStrategy.RequestRootElementOperationMap;
         }
         /// <summary>
         /// Sets the root element map.
@@ -308,10 +308,10 @@ namespace MockingBird.Studio.UI
                 item.OperationName = operation.Name;
                 if (operation.IsOneWay)
                     item.IsOneWay = true;
-                // Every operation starts with a static response and the UndefinedOperation error
-                // type. The user can change these in the grid.
+                // Every operation starts with a static response and no error type. The user can
+                // change these in the grid.
                 item.ResponseBehavior = ResponseBehaviourType.Static;
-                item.ErrorType = MockingBird.Simulator.Framework.Configuration.ErrorType.UndefinedOperation;
+                item.ErrorType = MockingBird.Simulator.Framework.Configuration.ErrorType.None;
                 if (operation.IsOneWay)
                     item.FileName = "--NA--";
                 else
@@ -337,15 +337,15 @@ namespace MockingBird.Studio.UI
                 {
                     // One-way operations need no response, so no response item or element choice
                     // is attached.
-                    ot.ResponseStrategy = ResponseStrategyType.NoneRequired;
+                    ot.ResponseStrategy = ResponseStrategyType.None;
                 }
                 else
                 {
-                    ot.ResponseStrategy = ResponseStrategyType.Static;
+                    ot.ResponseStrategy = ResponseStrategyType.Default;
                     resp = new ResponseType();
                     resp.ResponseBehaviour = ResponseBehaviourType.Static;
                     resp.FileName = bindEntry.FileName;
-                    resp.ErrorType = MockingBird.Simulator.Framework.Configuration.ErrorType.UndefinedOperation;
+                    resp.ErrorType = MockingBird.Simulator.Framework.Configuration.ErrorType.None;
                     ot.Item = resp;
                     // ItemElementName records which choice Item holds. It must match the
                     // ResponseType assigned above.

@@ -1,9 +1,6 @@
 using System.Xml;
 using System.Xml.Schema;
 
-using MockingBird.Xml.SampleGenerator;
-
-
 namespace MockingBird.Xml.XIG.Interfaces
 {
     public interface IXmlInstanceGenerator

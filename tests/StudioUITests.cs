@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.ServiceModel.Description;
+using System.Xml;
+using System.Xml.Schema;
+using MockingBird.Simulator.Framework.Configuration;
+using MockingBird.Studio.UI;
+using MockingBird.Studio.UI.Helpers;
+using MockingBird.Studio.UI.UserControls;
+using MockingBird.Studio.UI.UserControls.Model;
+using MockingBird.Studio.UI.UserControls.ModelBuilders;
+using MockingBird.Xml.XIG;
+using Thinktecture.Tools.Wscf.Services.ServiceDescription.Contract;
+using Xunit;
+
+namespace MockingBird.Tests
+{
+    public class StudioUITests
+    {
+        private const string StockQuoteNs = "http://mockingbird/stockquote";
+        private readonly ServiceDefinition stockQuote;
+
+        public StudioUITests()
+        {
+            TestSupport.UseWorkingCopy();
+            stockQuote = MetadataHelper.ImportWsdl("config/StockQuote.wsdl");
+        }
+
+        [Fact]
+        public void InstanceGeneratorWritesASampleOfTheElementOrThrowsWhenItIsMissing()
+        {
+            XmlDocument instance = new SimpleXmlInstanceGenerator().GenerateInstance(stockQuote.SchemaSet, new XmlQualifiedName("GetQuoteResponse", StockQuoteNs));
+            Assert.Equal("GetQuoteResponse", instance.DocumentElement.LocalName);
+            Assert.Equal(StockQuoteNs, instance.DocumentElement.NamespaceURI);
+            Assert.Equal("string", instance.DocumentElement.GetAttribute("currency"));
+            Assert.Equal("1.5", instance.DocumentElement["price"].InnerText);
+            Assert.Equal(3, instance.DocumentElement.GetElementsByTagName("history").Count);
+
+            Assert.Throws<InvalidOperationException>(() => new SimpleXmlInstanceGenerator().GenerateInstance(stockQuote.SchemaSet, new XmlQualifiedName("Missing", StockQuoteNs)));
+        }
+
+        [Fact]
+        public void ImportedWsdlGivesOperationsAndMessageNames()
+        {
+            WsdlDocument document = new WsdlDocumentBuilder().BuildWsdlFromServiceDefinition(stockQuote);
+            Assert.Equal("StockQuote", document.Service.ServiceName);
+            Assert.Equal(new[] { "GetQuote", "Subscribe" }, document.Operations.Select(o => o.OperationName));
+            Assert.Equal(new[] { "GetQuote", "Subscribe" }, document.Operations.Select(o => o.InputMessage.MessageName));
+            Assert.Equal("GetQuoteResponse", document.Operations[0].OutputMessage.MessageName);
+            Assert.True(document.Operations[1].IsOneWay);
+            Assert.Null(document.Operations[1].OutputMessage);
+        }
+
+        [Fact]
+        public void MessageHelperGeneratesOneInstancePerMessage()
+        {
+            List<MessageDescription> messages = new[] { "GetQuote", "GetQuoteResponse" }.Select(stockQuote.FindMessage).ToList();
+            List<XmlDocument> instances = MessageHelper.GenerateInstances(messages, stockQuote.SchemaSet);
+            Assert.Equal(new[] { "GetQuote", "GetQuoteResponse" }, instances.Select(i => i.DocumentElement.LocalName));
+        }
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        /// <summary>
+        /// Get WSDL, the service node's GenerateDefaultConfig, then the steps of Generate Service
+        /// Endpoint (all but its closing message box).
+        /// </summary>
+        [Fact]
+        public void ConfiguratorGeneratesAnEndpointThatTheSimulatorLoads()
+        {
+            using (Configurator configurator = new Configurator())
+            {
+                Field<System.Windows.Forms.TextBox>(configurator, "txtWsdlUrl").Text = Path.GetFullPath("config/StockQuote.wsdl");
+                Call(configurator, "btnGetWsdl_Click", null, EventArgs.Empty);
+                WsdlTree tree = Field<WsdlTree>(configurator, "tvwWsdlTree");
+                Call(tree, "OnWsdlMenuClicked", new WsdlTreeEventArgs
+                {
+                    Level = WsdlLevel.Service, ItemName = "StockQuote", Command = new CommandAction { CommandName = "GenerateDefaultConfig" }
+                });
+
+                Call(configurator, "ValidateConfigCreation");
+                object settings = Call(configurator, "GetConfigSettings");
+                object configData = Call(configurator, "GetConfigData");
+                Call(configurator, "BuildService", settings, configData);
+            }
+
+            ApplicationConfiguration appConfig = new ApplicationConfiguration(new NativeConfigurationDataProvider());
+            HandlerConfigurationManager manager = new HandlerConfigurationManager(TestSupport.Logger(), appConfig);
+            manager.InitializeConfigurationData(appConfig.GetConfigFile("StockQuote"));
+            manager.Validate();
+            Assert.Equal("RequestRootElementOperationMap", manager.GetOperationInferenceStrategy());
+            Assert.True(manager.IsOneWay("Subscribe"));
+            Assert.Equal("GetQuoteResponse.xml", manager.GetDefaultResponse(manager.Find("GetQuote")).FileName);
+            Assert.True(File.Exists(Path.Combine(appConfig.GetResponseRoot("StockQuote"), "GetQuoteResponse.xml")));
+            Assert.Equal("BasicSoapMessageHandler", appConfig.GetHandlerName("StockQuote"));
+        }
+    }
+}
