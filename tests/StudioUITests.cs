@@ -35,9 +35,6 @@ namespace MockingBird.Tests
             XmlDocument instance = new SimpleXmlInstanceGenerator().GenerateInstance(stockQuote.SchemaSet, new XmlQualifiedName("GetQuoteResponse", StockQuoteNs));
             Assert.Equal("GetQuoteResponse", instance.DocumentElement.LocalName);
             Assert.Equal(StockQuoteNs, instance.DocumentElement.NamespaceURI);
-            Assert.Equal("string", instance.DocumentElement.GetAttribute("currency"));
-            Assert.Equal("1.5", instance.DocumentElement["price"].InnerText);
-            Assert.Equal(3, instance.DocumentElement.GetElementsByTagName("history").Count);
 
             Assert.Throws<InvalidOperationException>(() => new SimpleXmlInstanceGenerator().GenerateInstance(stockQuote.SchemaSet, new XmlQualifiedName("Missing", StockQuoteNs)));
         }

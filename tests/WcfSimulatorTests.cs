@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.Threading;
 using MockingBird.Simulator.Interceptors.Wcf.Contracts;
 using MockingBird.Simulator.Interceptors.Wcf.Contracts.Clients;
 using MockingBird.Simulator.Interceptors.Wcf.SimulatorTester;
@@ -31,8 +33,22 @@ namespace MockingBird.Tests
             }
         }
 
+        [Fact]
+        public void OneWayTesterCallsLeaveTheirRequestsInTheEndpointLog()
+        {
+            string requests = Path.Combine(TestSupport.UseWorkingCopy(), "config/SimulatorTest/logs/requests");
+            Func<int> oneWayRequests = () => !Directory.Exists(requests) ? 0
+                : Directory.GetFiles(requests, "*.xml", SearchOption.AllDirectories).Count(f => File.ReadAllText(f).Contains(">IOneWay<"));
+            int before = oneWayRequests();
+            Assert.Empty(tester.RunTesterMethod("TestIOneWay"));
+            for (DateTime deadline = DateTime.Now.AddSeconds(30); oneWayRequests() < before + 2 && DateTime.Now < deadline;)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.Equal(before + 2, oneWayRequests());
+        }
+
         [Theory]
-        [InlineData("TestIOneWay")]
         [InlineData("TestITwoWay")]
         [InlineData("TestITwoWay_netTcp")]
         [InlineData("TestITwoWayVoid")]

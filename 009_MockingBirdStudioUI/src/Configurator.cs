@@ -237,10 +237,10 @@ namespace MockingBird.Studio.UI
         /// </summary>
         private void SetOperationInference()
         {
-            String[] choices = new string[] { "SoapAction", "QueryString", "RequestRootElementOperationMap", "SoapActionOperationMap" };
+            String[] choices = new string[] { "SoapAction", "QueryString", "RequestRootElementMap", "SoapActionOperationMap" };
             this.cboOperationInference.Items.Clear();
             this.cboOperationInference.Items.AddRange(choices);
-            // Index 2 is "RequestRootElementOperationMap" in the array above, and the strategy field below
+            // Index 2 is "RequestRootElementMap" in the array above, and the strategy field below
             // is set to match it. If the array order changes, both lines must stay in step.
             cboOperationInference.SelectedIndex = 2;
             inferenceStrategy = OperationInferenceStrategy.RequestRootElementOperationMap;
@@ -308,10 +308,10 @@ namespace MockingBird.Studio.UI
                 item.OperationName = operation.Name;
                 if (operation.IsOneWay)
                     item.IsOneWay = true;
-                // Every operation starts with a static response and no error type. The user can
-                // change these in the grid.
+                // Every operation starts with a static response and the UndefinedOperation error
+                // type. The user can change these in the grid.
                 item.ResponseBehavior = ResponseBehaviourType.Static;
-                item.ErrorType = MockingBird.Simulator.Framework.Configuration.ErrorType.None;
+                item.ErrorType = MockingBird.Simulator.Framework.Configuration.ErrorType.UndefinedOperation;
                 if (operation.IsOneWay)
                     item.FileName = "--NA--";
                 else
@@ -345,7 +345,7 @@ namespace MockingBird.Studio.UI
                     resp = new ResponseType();
                     resp.ResponseBehaviour = ResponseBehaviourType.Static;
                     resp.FileName = bindEntry.FileName;
-                    resp.ErrorType = MockingBird.Simulator.Framework.Configuration.ErrorType.None;
+                    resp.ErrorType = MockingBird.Simulator.Framework.Configuration.ErrorType.UndefinedOperation;
                     ot.Item = resp;
                     // ItemElementName records which choice Item holds. It must match the
                     // ResponseType assigned above.

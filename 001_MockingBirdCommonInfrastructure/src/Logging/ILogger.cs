@@ -13,7 +13,7 @@ namespace MockingBird.Common.Infrastructure.Logging
 
     public interface ILoggingConfigurationProvider
     {
-        string LoggingConfigurationFolder { get; set; }
+        string LoggingConfigurationFolder { get; }
     }
 
     public class LoggingConfigurationProvider : ILoggingConfigurationProvider

@@ -6,10 +6,6 @@ namespace MockingBird.Simulator.Framework.Configuration
 {
     public interface IFolderManager
     {
-        void InitDataFilesRoot(string dataFilesRoot);
-        string GetConfigFile(string endpointName);
-        string GetRequestRoot(string endpointName);
-        string GetResponseRoot(string endpointName);
         string GetConfigRoot();
         void CreateServiceFolders(ServiceConfigurationSettings configSettings);
         void SaveRequestMessages(List<XmlDocument> instances);

@@ -118,7 +118,8 @@ namespace MockingBird.Simulator.Framework.Configuration
     {
         None,
         SoapFault,
-        Timeout
+        Timeout,
+        UndefinedOperation
     }
 
     [XmlType(Namespace = HandlerConfiguration.XmlNamespace, IncludeInSchema = false)]

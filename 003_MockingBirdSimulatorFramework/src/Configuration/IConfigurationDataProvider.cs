@@ -9,10 +9,7 @@ namespace MockingBird.Simulator.Framework.Configuration
         HandlerRegistrationInfo GetHandlerRegistrationInfo();
         HandlerMapInfo GetHandlerMapInfo();
         void AddHandlerMapEntry(HandlerMapEntry mapEntry);
-        List<string> GetRegisteredEndpoints();
         string GetConfigFile(string endpointName);
-        string GetConfigFile(string endpointName, string basePath);
-        string GetRequestRoot(string endpointName);
         string GetResponseRoot(string endpointName);
     }
 }

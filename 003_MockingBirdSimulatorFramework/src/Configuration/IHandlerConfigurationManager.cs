@@ -5,7 +5,6 @@ namespace MockingBird.Simulator.Framework.Configuration
 {
     public interface IHandlerConfigurationManager
     {
-        HandlerConfiguration ConfigurationData { get; set; }
         void InitializeConfigurationData(string configFileName);
         void PersistConfiguration(string fileName, HandlerConfiguration configurationData);
         void Validate();

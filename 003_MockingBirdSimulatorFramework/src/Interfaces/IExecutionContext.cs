@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Specialized;
 using System.Xml;
 using MockingBird.Simulator.Framework.Configuration;
 
@@ -7,15 +6,12 @@ namespace MockingBird.Simulator.Framework.Interfaces
 {
     public interface IExecutionContext
     {
-        ApplicationConfiguration AppConfig { get; set; }
-        Uri Uri { get; set; }
-        NameValueCollection HttpHeaders { get; set; }
-        string ContentType { get; set; }
-        string RequestMessage { get; set; }
-        string EndpointFullName { get; set; }
+        ApplicationConfiguration AppConfig { get; }
+        Uri Uri { get; }
+        string RequestMessage { get; }
         string EndpointName { get; }
         string RequestRootElementName { get; }
-        string Action { get; set; }
+        string Action { get; }
         bool IsOneWay { get; set; }
         XmlDocument ResponseMessage { get; set; }
         void WriteResponse(XmlDocument responseDoc);

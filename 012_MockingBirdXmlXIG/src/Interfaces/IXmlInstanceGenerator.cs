@@ -1,6 +1,8 @@
 using System.Xml;
 using System.Xml.Schema;
 
+
+
 namespace MockingBird.Xml.XIG.Interfaces
 {
     public interface IXmlInstanceGenerator
