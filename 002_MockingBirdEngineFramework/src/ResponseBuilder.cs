@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using MockingBird.Common.Infrastructure.Helpers;
 using MockingBird.Common.Infrastructure.Logging;
 
 namespace MockingBird.Engine.Framework
@@ -9,7 +10,6 @@ namespace MockingBird.Engine.Framework
     /// </summary>
     public class ResponseBuilder : IResponseBuilder
     {
-        private const string SoapNamespace = "http://schemas.xmlsoap.org/soap/envelope/";
         private readonly string responseFileName;
         private readonly ILogger logger;
 
@@ -32,14 +32,7 @@ namespace MockingBird.Engine.Framework
             XmlDocument body = new XmlDocument();
             body.XmlResolver = null;
             body.Load(responseFileName);
-
-            XmlDocument envelope = new XmlDocument();
-            XmlElement root = envelope.CreateElement("soap", "Envelope", SoapNamespace);
-            envelope.AppendChild(root);
-            XmlElement bodyElement = envelope.CreateElement("soap", "Body", SoapNamespace);
-            root.AppendChild(bodyElement);
-            bodyElement.AppendChild(envelope.ImportNode(body.DocumentElement, true));
-            return envelope;
+            return XmlHelper.WrapInSoapEnvelope(body.DocumentElement);
         }
     }
 }

@@ -6,10 +6,13 @@ using System.Xml.Serialization;
 namespace MockingBird.Common.Infrastructure.Helpers
 {
     /// <summary>
-    /// Conversions between objects, XDocument and XmlDocument through XmlSerializer.
+    /// Conversions between objects, XDocument and XmlDocument through XmlSerializer, and the
+    /// SOAP 1.1 envelope around a body element.
     /// </summary>
     public static class XmlHelper
     {
+        public const string SoapNamespace = "http://schemas.xmlsoap.org/soap/envelope/";
+
         public static XDocument SerializeToXDocument(object source, Type type, string defaultNamespace)
         {
             XmlSerializer serializer = new XmlSerializer(type, defaultNamespace);
@@ -38,6 +41,17 @@ namespace MockingBird.Common.Infrastructure.Helpers
                 result.Load(reader);
             }
             return result;
+        }
+
+        public static XmlDocument WrapInSoapEnvelope(XmlElement bodyElement)
+        {
+            XmlDocument envelope = new XmlDocument();
+            XmlElement root = envelope.CreateElement("soap", "Envelope", SoapNamespace);
+            envelope.AppendChild(root);
+            XmlElement body = envelope.CreateElement("soap", "Body", SoapNamespace);
+            root.AppendChild(body);
+            body.AppendChild(envelope.ImportNode(bodyElement, true));
+            return envelope;
         }
     }
 }

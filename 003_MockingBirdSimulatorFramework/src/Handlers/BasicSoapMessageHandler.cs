@@ -3,6 +3,7 @@ using System.IO;
 using System.Threading;
 using System.Xml;
 using System.Xml.Xsl;
+using MockingBird.Common.Infrastructure.Helpers;
 using MockingBird.Common.Infrastructure.Logging;
 using MockingBird.Simulator.Framework.Configuration;
 using MockingBird.Simulator.Framework.Exceptions;
@@ -99,7 +100,7 @@ namespace MockingBird.Simulator.Framework.Handlers
             string fileName = Path.Combine(context.AppConfig.GetResponseRoot(context.EndpointName), response.FileName);
             if (response.ResponseBehaviour != ResponseBehaviourType.Error)
             {
-                return SoapFaultBuilder.WrapInEnvelope(buildBody(fileName).DocumentElement);
+                return XmlHelper.WrapInSoapEnvelope(buildBody(fileName).DocumentElement);
             }
             if (response.ErrorType == ErrorType.SoapFault)
             {
