@@ -146,6 +146,8 @@ namespace MockingBird.Tests
             Assert.Equal("BasicSoapMessageHandler", reread.GetHandlerName("Orders"));
             Assert.True(File.Exists(Path.Combine("config", "Orders", "requests", "Order.xml")));
             Assert.True(File.Exists(Path.Combine(reread.GetResponseRoot("Orders"), "OrderResponse.xml")));
+
+            Assert.Throws<HandlerConfigurationException>(() => manager.PersistConfiguration(Path.Combine("config", "NoSuchFolder", "Orders.config"), configData));
         }
     }
 }

@@ -37,6 +37,13 @@ namespace MockingBird.Tests
             Assert.Equal(StockQuoteNs, instance.DocumentElement.NamespaceURI);
 
             Assert.Throws<InvalidOperationException>(() => new SimpleXmlInstanceGenerator().GenerateInstance(stockQuote.SchemaSet, new XmlQualifiedName("Missing", StockQuoteNs)));
+
+            string badSchema = Path.GetFullPath("bad.xsd"), goodSchema = Path.GetFullPath("good.xsd");
+            File.WriteAllText(badSchema, "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"><xs:element name=\"a\" minOccurs=\"x\"/></xs:schema>");
+            File.WriteAllText(goodSchema, "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"><xs:element name=\"a\" type=\"xs:string\"/></xs:schema>");
+            SimpleXmlInstanceGenerator generator = new SimpleXmlInstanceGenerator();
+            Assert.Throws<InvalidOperationException>(() => generator.GenerateInstance(badSchema, new XmlQualifiedName("a")));
+            Assert.Equal("a", generator.GenerateInstance(goodSchema, new XmlQualifiedName("a")).DocumentElement.LocalName);
         }
 
         [Fact]
@@ -78,16 +85,40 @@ namespace MockingBird.Tests
         {
             using (Configurator configurator = new Configurator())
             {
+                // This test's configuration has no default WSDL location.
+                Call(configurator, "ServiceConfig_Load", null, EventArgs.Empty);
                 Field<System.Windows.Forms.TextBox>(configurator, "txtWsdlUrl").Text = Path.GetFullPath("config/StockQuote.wsdl");
-                Call(configurator, "btnGetWsdl_Click", null, EventArgs.Empty);
                 WsdlTree tree = Field<WsdlTree>(configurator, "tvwWsdlTree");
-                Call(tree, "OnWsdlMenuClicked", new WsdlTreeEventArgs
+                void GetWsdlAndGenerate()
                 {
-                    Level = WsdlLevel.Service, ItemName = "StockQuote", Command = new CommandAction { CommandName = "GenerateDefaultConfig" }
-                });
+                    Call(configurator, "btnGetWsdl_Click", null, EventArgs.Empty);
+                    Call(tree, "OnWsdlMenuClicked", new WsdlTreeEventArgs
+                    {
+                        Level = WsdlLevel.Service, ItemName = "StockQuote", Command = new CommandAction { CommandName = "GenerateDefaultConfig" }
+                    });
+                }
+                GetWsdlAndGenerate();
+                Call(configurator, "btnGetWsdl_Click", null, EventArgs.Empty);
+                Assert.IsType<InvalidOperationException>(Assert.Throws<TargetInvocationException>(() => Call(configurator, "ValidateConfigCreation")).InnerException);
+                GetWsdlAndGenerate();
+
+                // The tree's menu opens over a node only, not with the last node's commands elsewhere.
+                System.Windows.Forms.TreeView nodes = Field<System.Windows.Forms.TreeView>(tree, "tvwWsdl");
+                foreach (System.Drawing.Point point in new[] { nodes.Nodes[0].Bounds.Location, new System.Drawing.Point(200, 400) })
+                {
+                    System.Windows.Forms.Cursor.Position = nodes.PointToScreen(point + new System.Drawing.Size(2, 2));
+                    System.ComponentModel.CancelEventArgs opening = new System.ComponentModel.CancelEventArgs();
+                    Call(tree, "wsdlContextMenu_Opening", null, opening);
+                    Assert.Equal(point.Y == 400, opening.Cancel);
+                }
 
                 Call(configurator, "ValidateConfigCreation");
-                object settings = Call(configurator, "GetConfigSettings");
+                ServiceConfigurationSettings settings = (ServiceConfigurationSettings)Call(configurator, "GetConfigSettings");
+                Assert.Equal(Path.Combine("config", "handlerMap.config"), settings.HandlerMapFileName);
+                System.Windows.Forms.ComboBox inference = Field<System.Windows.Forms.ComboBox>(configurator, "cboOperationInference");
+                inference.SelectedIndex = 0;
+                Assert.Equal(OperationInferenceStrategy.SoapAction, ((HandlerConfiguration)Call(configurator, "GetConfigData")).ControlSettings.OperationInferenceStrategy);
+                inference.SelectedIndex = 2;
                 object configData = Call(configurator, "GetConfigData");
                 Call(configurator, "BuildService", settings, configData);
             }

@@ -13,11 +13,11 @@ namespace MockingBird.Tests
     {
         private readonly HostedWebApplication web = HostedWebApplication.For("011_MockingBirdWebApplication/web");
 
-        private XmlElement Call(string operation, string b, string contentType = "text/xml; charset=utf-8")
+        private XmlElement Call(string operation, string b, string contentType = "text/xml; charset=utf-8", string soapAction = null)
         {
             string body = $"<{operation} xmlns=\"{TestSupport.CalculatorNs}\"><a>5</a><b>{b}</b></{operation}>";
             XmlDocument response = new XmlDocument();
-            response.LoadXml(web.Post("/Calculator.asmx", TestSupport.Envelope(body), "http://mockingbird/calculator/" + operation, contentType));
+            response.LoadXml(web.Post("/Calculator.asmx", TestSupport.Envelope(body), soapAction ?? "http://mockingbird/calculator/" + operation, contentType));
             Assert.Equal("Envelope", response.DocumentElement.LocalName);
             return (XmlElement)response.DocumentElement.FirstChild.FirstChild;
         }
@@ -26,7 +26,8 @@ namespace MockingBird.Tests
         {
             XmlElement fault = Call(operation, b, contentType);
             Assert.Equal("Fault", fault.LocalName);
-            return fault.InnerText;
+            Assert.Equal("soap:Server", fault.SelectSingleNode("faultcode").InnerText);
+            return fault.SelectSingleNode("faultstring").InnerText;
         }
 
         [Fact]
@@ -35,12 +36,15 @@ namespace MockingBird.Tests
             Assert.Equal("8", Call("Add", "3").InnerText);
             Assert.Equal("2", Call("Subtract", "3").InnerText);
             Assert.Equal("5", Call("Subtract", "0").InnerText);
+            Assert.Equal("8", Call("Add", "3", soapAction: "\"http://mockingbird/calculator/Add\"").InnerText);
+            Assert.Equal("8", Call("Add", "3", soapAction: "Add").InnerText);
         }
 
         [Fact]
         public void AnswersFaultsForErrorsWrongContentTypeAndUnknownOperation()
         {
             Assert.Equal("Division is not available", FaultString("Divide", "1"));
+            Assert.StartsWith("No XPath based response of operation Subtract matches the request", FaultString("Subtract", "4"));
             Assert.Contains("should be a \"text/xml\" soap message", FaultString("Add", "3", "application/json"));
             Assert.Contains("No Operation could be found in configuration corresponding to operation name : Power", FaultString("Power", "1"));
         }

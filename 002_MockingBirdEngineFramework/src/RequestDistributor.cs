@@ -58,9 +58,9 @@ namespace MockingBird.Engine.Framework
             {
                 String message = "OperationContext Is Null";
                 ArgumentNullException argEx = new ArgumentNullException(message);
-                // This runs before the logger null check below, so it depends on a logger being
-                // supplied.
-                logger.LogError(message,argEx);
+                // This runs before the logger null check below, so it logs only where a logger
+                // was supplied.
+                logger?.LogError(message,argEx);
                 throw argEx;
             }
 

@@ -106,19 +106,21 @@ namespace MockingBird.Engine.Framework
         private XmlDocument ConstructSoapFaultEnvelope(string faultDescription)
         {
             
-            // This is the SOAP 1.1 envelope namespace. All elements, FaultString included, are
-            // placed in it.
+            // This is the SOAP 1.1 envelope namespace. Envelope, Body and Fault are placed in it;
+            // faultcode and faultstring are unqualified, as SOAP 1.1 has them.
             XNamespace xenv = XNamespace.Get("http://schemas.xmlsoap.org/soap/envelope/");
             
-           var faultXml = new XElement(xenv + "FaultString", faultDescription);
+           var faultCode = new XElement("faultcode", "soap:Server");
+           var faultXml = new XElement("faultstring", faultDescription);
             var fault = new XElement(xenv + "Fault");
             
+           fault.Add(faultCode);
            fault.Add(faultXml);
 
            var body = new XElement(xenv + "Body");
            body.Add(fault);
 
-           var envelope = new XElement(xenv+"Envelope");
+           var envelope = new XElement(xenv+"Envelope", new XAttribute(XNamespace.Xmlns + "soap", xenv));
            envelope.Add(body);         
 
             var xDoc = new XDocument();

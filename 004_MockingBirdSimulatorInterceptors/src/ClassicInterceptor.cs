@@ -37,13 +37,13 @@ namespace MockingBird.Simulator.Interceptors.Classic
 
         public bool IsReusable
         {
-            get { return true; }
+            // Each request gets its own handler, as its fields hold that request's objects.
+            get { return false; }
         }
 
         /// <summary>
-        /// The handler is reusable, so fields set here persist across requests; ExecContext is
-        /// rebuilt on every call by InitDependencies, while Logger, Distributor and FaultBuilder
-        /// are resolved only once.
+        /// The handler serves one request: InitDependencies builds its ExecContext, and Logger,
+        /// Distributor and FaultBuilder are resolved for it.
         /// </summary>
         public void ProcessRequest(HttpContext httpContext)
         {

@@ -68,6 +68,8 @@ namespace MockingBird.Simulator.Interceptors.Wcf.SimulatorTester
 			replyDummyMessage = replyMessage2.GetBody<DummyMessage>();
 			Trace.Assert("Action2".Equals(replyDummyMessage.Action), "Incorrect DummyMessage.Action");
 
+			channel.Close();
+			factory.Close();
 			Console.WriteLine("Done.");
 		}
 
@@ -90,6 +92,8 @@ namespace MockingBird.Simulator.Interceptors.Wcf.SimulatorTester
 			replyDummyMessage = replyMessage2.GetBody<DummyMessage>();
 			Trace.Assert("Action2".Equals(replyDummyMessage.Action), "Incorrect DummyMessage.Action");
 
+			channel.Close();
+			factory.Close();
 			Console.WriteLine("Done.");
 		}
 
@@ -111,6 +115,8 @@ namespace MockingBird.Simulator.Interceptors.Wcf.SimulatorTester
 			replyDummyMessage = replyMessage2.GetBody<DummyMessage>();
 			Trace.Assert("Action2".Equals(replyDummyMessage.Action), "Incorrect DummyMessage.Action");
 
+			channel.Close();
+			factory.Close();
 			Console.WriteLine("Done.");
 		}
 
@@ -129,6 +135,8 @@ namespace MockingBird.Simulator.Interceptors.Wcf.SimulatorTester
 			channel.ProcessMessage(action1Message);
 			channel.ProcessMessage(action2Message);
 
+			channel.Close();
+			factory.Close();
 			Console.WriteLine("Done.");
 		}
 	}

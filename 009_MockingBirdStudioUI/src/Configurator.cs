@@ -68,8 +68,9 @@ namespace MockingBird.Studio.UI
             dlgWsdlBrowse.DefaultExt = "*.wsdl";
             dlgWsdlBrowse.Filter = "WSDL files (*.wsdl)|*.wsdl";
             dlgWsdlBrowse.FileName = "";
-            // The browse dialog starts in the folder of the current address text.
-            dlgWsdlBrowse.InitialDirectory = Path.GetDirectoryName(this.txtWsdlUrl.Text);
+            // The browse dialog starts in the folder of the current address text, if there is one.
+            if (!string.IsNullOrEmpty(this.txtWsdlUrl.Text))
+                dlgWsdlBrowse.InitialDirectory = Path.GetDirectoryName(this.txtWsdlUrl.Text);
             //Handler Map Dialog Settings
             dlgHandlerMapFileBrowse.DefaultExt = "*.config";
             dlgHandlerMapFileBrowse.Filter = "CONFIG files (*.config)|*.config";
@@ -96,6 +97,8 @@ namespace MockingBird.Studio.UI
                 // The tree gets the commands offered on its service node. Choosing one raises
                 // WsdlMenuClicked.
                 tvwWsdlTree.LoadTree(serviceDefinition, commandEntries);
+                // A newly loaded WSDL needs its own configuration generated.
+                hasConfigBeenGenerated = false;
 
             }
             catch (Exception ex)
@@ -230,6 +233,7 @@ namespace MockingBird.Studio.UI
             // under the fixed name "handlerMap.config".
             string configFolder = ConfigurationManager.AppSettings["mockingbird_configuration_folder"];
             string filePath = Path.Combine(configFolder, "handlerMap.config");
+            handlerMapFileName = filePath;
             this.txtHandlerMapFile.Text = filePath;
         }
         /// <summary>
@@ -409,8 +413,7 @@ namespace MockingBird.Studio.UI
             cfgSettings.SimulatorRoot = simulatorRootFolder;
             cfgSettings.EndpointName = endpointName;
             cfgSettings.ConfigFileName = configFileName;
-            // handlerMapFileName is only set by the browse dialog. SetHandlerMapFilePath fills the
-            // text box but not this field.
+            // handlerMapFileName is set with its text box by SetHandlerMapFilePath.
             cfgSettings.HandlerMapFileName = handlerMapFileName;
             cfgSettings.CreateServiceFolders = true;
             return cfgSettings;
@@ -423,6 +426,8 @@ namespace MockingBird.Studio.UI
         {
             HandlerConfiguration cfg = new HandlerConfiguration();
             cfg.ControlSettings = new HandlerConfigurationControlSettings();
+            // The combo shows RequestRootElementOperationMap as "RequestRootElementMap".
+            this.inferenceStrategy = (OperationInferenceStrategy)Enum.Parse(typeof(OperationInferenceStrategy), cboOperationInference.Text.Replace("RootElementMap", "RootElementOperationMap"));
             cfg.ControlSettings.OperationInferenceStrategy = this.inferenceStrategy;
             cfg.RequestRootElementOperationMap = new List<OperationMapEntryType>();
             // The lists built during generation replace the empty ones created just above.

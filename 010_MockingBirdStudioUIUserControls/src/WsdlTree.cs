@@ -289,6 +289,7 @@ namespace MockingBird.Studio.UI.UserControls
             this.wsdlContextMenu.Name = "wsdlContextMenu";
             this.wsdlContextMenu.Size = new System.Drawing.Size(153, 26);
             this.wsdlContextMenu.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.wsdlContextMenu_ItemClicked);
+            this.wsdlContextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.wsdlContextMenu_Opening);
             // 
             // mnuGenerateSample
             // 
@@ -347,6 +348,13 @@ namespace MockingBird.Studio.UI.UserControls
         private void wsdlContextMenu_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
             HandleContextMenuClick(e);
+        }
+
+        private void wsdlContextMenu_Opening(object sender, CancelEventArgs e)
+        {
+            // The tree opens its menu on any right-click; off the nodes it would still hold the
+            // last node's commands.
+            e.Cancel = tvwWsdl.GetNodeAt(tvwWsdl.PointToClient(Cursor.Position)) == null;
         }
     }
 }

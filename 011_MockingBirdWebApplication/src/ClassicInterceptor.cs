@@ -58,13 +58,13 @@ namespace MockingBird.Web.Application
         {
             get
             {
-                return true;
+                // Each request gets its own handler, as its fields hold that request's objects.
+                return false;
             }
         }
 
         /// <summary>
-        /// Each call rebuilds the context, logger and distributor from the incoming HttpContext, so
-        /// the shared handler instance holds the current request's objects.
+        /// Each call builds the context, logger and distributor from the incoming HttpContext.
         /// </summary>
         public void ProcessRequest(System.Web.HttpContext context)
         {

@@ -8,8 +8,7 @@ using System.IO;
 namespace MockingBird.Xml.XIG
 {
 	/// <summary>
-	/// Wraps XmlSampleGenerator; schema errors from file reads pile up across calls because the
-	/// list is never cleared.
+	/// Wraps XmlSampleGenerator; SchemaValidationErrors holds the errors of the last schema file read.
 	/// </summary>
 	public class SimpleXmlInstanceGenerator : IXmlInstanceGenerator
 	{
@@ -54,14 +53,15 @@ namespace MockingBird.Xml.XIG
 
 		public XmlDocument GenerateInstance(string schemaFileUrl, XmlQualifiedName rootElement)
 		{
+			this.SchemaValidationErrors.Clear ();
 			XmlTextReader reader = new XmlTextReader (schemaFileUrl);
 			// Null resolver stops includes, imports and DTDs from being fetched while the schema
 			// is read.
 			reader.XmlResolver = null;
 			XmlSchema schema = XmlSchema.Read (reader, ValidationCallBack);
+			reader.Close ();
 
-			// Any error collected by the callback, including from earlier calls on this instance,
-			// blocks generation.
+			// Any error the callback collected from this file blocks generation.
 			if (this.SchemaValidationErrors.Count > 0) {
 				throw new InvalidOperationException( "Schema contains errors" );
 			}

@@ -132,11 +132,13 @@ namespace MockingBird.Common.Services.Tests
       var qname = new XmlQualifiedName(addRequestElem, requestNamespace);
       var generator = new XmlInstanceGenerator(descriptor.SchemaSet, qname);
       generator.WriteXml(writer);
+      writer.Close();
 
       writer = new XmlTextWriter(@"c:\temp\addresponse.xml", Encoding.UTF8);
       qname = new XmlQualifiedName(addResponseElem, responseNamespace);
       generator = new XmlInstanceGenerator(descriptor.SchemaSet, qname);
       generator.WriteXml(writer);
+      writer.Close();
     }
 
     void SetupValidDescriptor()

@@ -102,6 +102,8 @@ namespace MockingBird.Common.Infrastructure.Soap
                 // returned.
                 Byte[] receiveBytes = Encoding.UTF8.GetBytes(readStream.ReadToEnd());
                 result = Encoding.UTF8.GetString(receiveBytes, 0, receiveBytes.Length);
+                // Closing the response also closes its stream and frees the connection.
+                httpResponse.Close();
             }
             catch (WebException wex)
             {

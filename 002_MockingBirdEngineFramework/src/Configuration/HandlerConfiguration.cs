@@ -304,7 +304,7 @@ namespace MockingBird.Engine.Framework.Configuration
             //queried on TestError
 
             XPathNavigator navigator = xDoc.CreateNavigator();
-            XPathNodeIterator iter = (XPathNodeIterator)navigator.Evaluate(expression); //Assumption is that we will get a node set
+            XPathNodeIterator iter = navigator.Evaluate(expression) as XPathNodeIterator; //An expression that gives no node set matches nothing
             if (iter == null)
             {
                 success = false;

@@ -51,7 +51,7 @@ namespace MockingBird.Engine.Framework.Exceptions
             sb.AppendLine("Message: " + message);
             if (InnerException != null)
                 sb.AppendLine(GetInnerExceptionMessage(InnerException, 1));
-            return base.ToString();
+            return sb.ToString();
         }
         private string GetInnerExceptionMessage(Exception ex, int nestingLevel)
         {

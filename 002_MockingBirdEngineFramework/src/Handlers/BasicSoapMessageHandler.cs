@@ -150,8 +150,8 @@ namespace MockingBird.Engine.Framework.Handlers
                 SetupSoapResponseMessage();
 
                 // In timeout mode the thread has already slept, and nothing is written to the
-                // response stream.
-                if (!isTimeoutMode)
+                // response stream; a one-way operation has no response to write.
+                if (!isTimeoutMode && !isCurrentOperationOneWay)
                 {
                     WriteResponseMessageToContext();
                 }
@@ -238,7 +238,7 @@ namespace MockingBird.Engine.Framework.Handlers
 
             if (String.IsNullOrEmpty(configurationFileName))
             {
-                 ArgumentNullException argEx = new ArgumentNullException("configurationFileName is null or empty.", "configurationFileName");
+                 ArgumentNullException argEx = new ArgumentNullException("configurationFileName", "configurationFileName is null or empty.");
                  ThrowException(argEx);
             }
 
@@ -291,7 +291,9 @@ namespace MockingBird.Engine.Framework.Handlers
                                                                 "Inference strategy is SoapAction but SoapAction is null or empty.Cannot proceed"));
                 }
 
-                Uri uri = new Uri(soapAction);
+                // SOAP 1.1 clients send the action quoted, and a relative action resolves against
+                // the request address.
+                Uri uri = new Uri(context.Uri, soapAction.Trim('"'));
                 operationName = uri.Segments[uri.Segments.Length - 1];
                 if (operationName.Contains(":"))
                 {
@@ -398,10 +400,18 @@ namespace MockingBird.Engine.Framework.Handlers
             // Matching on local-name finds Body whatever SOAP envelope namespace is used. Only the
             // first Body is passed to the XPath rules.
             var nodes = soapRequest.SelectNodes("//*[local-name()='Body']");
+            if (nodes.Count == 0)
+            {
+                ThrowException(new InvalidOperationException("Request Message has no Body element"));
+            }
             xDoc.LoadXml(nodes[0].OuterXml);
             
             // Null is returned when no rule matches.
             ResponseType response = ConfigurationData.GetXPathResponse(operation, xDoc);
+            if (response == null)
+            {
+                ThrowException(new ApplicationConfigurationException("No XPath based response of operation {0} matches the request", operation.Name));
+            }
             responseFileName = response.FileName;
             ActOnResponse(response);
          
@@ -410,8 +420,7 @@ namespace MockingBird.Engine.Framework.Handlers
         private void HandleNoResponse()
         {
             
-            // One-way operations build no response. The response document stays as it was, and it
-            // is still written unless in timeout mode.
+            // One-way operations build no response, and nothing is written for them.
             isCurrentOperationOneWay = true;
 
         }

@@ -76,9 +76,8 @@ namespace MockingBird.Simulator.Framework.Configuration
         }
 
         /// <summary>
-        /// Writes configurationData as UTF-8 XML to fileName. Any exception, including a write or
-        /// serialization failure, is swallowed, so the caller gets no signal that nothing was
-        /// saved.
+        /// Writes configurationData as UTF-8 XML to fileName. A write or serialization failure
+        /// reaches the caller as a HandlerConfigurationException.
         /// </summary>
         public void PersistConfiguration(string fileName, HandlerConfiguration configurationData)
         {
@@ -90,8 +89,9 @@ namespace MockingBird.Simulator.Framework.Configuration
                     ser.Serialize(xw, configurationData);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ThrowException(new HandlerConfigurationException("Configuration could not be saved to " + fileName + ": " + ex.Message));
             }
         }
 

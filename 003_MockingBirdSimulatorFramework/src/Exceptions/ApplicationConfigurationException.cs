@@ -43,7 +43,7 @@ namespace MockingBird.Simulator.Framework.Exceptions
         }
 
         /// <summary>
-        /// The builder text is assembled but never returned. The result is base.ToString().
+        /// The report gives the type, the message and the chain of inner exceptions.
         /// </summary>
         public override string ToString()
         {
@@ -57,7 +57,7 @@ namespace MockingBird.Simulator.Framework.Exceptions
                 builder.AppendLine(GetInnerExceptionMessage(InnerException, 1));
             }
 
-            return base.ToString();
+            return builder.ToString();
         }
 
         /// <summary>

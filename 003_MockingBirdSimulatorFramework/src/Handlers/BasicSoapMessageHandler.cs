@@ -75,9 +75,10 @@ namespace MockingBird.Simulator.Framework.Handlers
                 case ResponseStrategyType.Default:
                     return ActOnResponse(configManager.GetDefaultResponse(operation), LoadResponseFile);
                 case ResponseStrategyType.XPath:
-                    // The candidates' expressions are evaluated on the request's Body only.
+                    // The candidates' expressions are evaluated on the request's Body only; a WCF
+                    // request holds only the body's contents, so it is evaluated whole.
                     XmlDocument body = new XmlDocument();
-                    body.LoadXml(request.SelectSingleNode("//*[local-name()='Body']").OuterXml);
+                    body.LoadXml((request.SelectSingleNode("//*[local-name()='Body']") ?? request.DocumentElement).OuterXml);
                     ResponseType candidate = configManager.GetXPathResponse(operation, body);
                     if (candidate == null)
                     {
