@@ -1,7 +1,7 @@
 #!/bin/bash
 # Serves one web folder through fastcgi-mono-server4 behind nginx, both on 127.0.0.1, until
 # stopped. Run from the repository root, after the build:
-#   ./serve-web.sh 004_MockingBirdSimulatorInterceptors/web 8080
+#   ./serve-web.sh MockingBird.Simulator.Interceptors.Classic/web 8080
 set -e
 web=$(realpath "$1")
 port=$2

@@ -7,7 +7,7 @@ namespace MockingBird.Tests
 {
     public class ClassicInterceptorTests
     {
-        private readonly HostedWebApplication web = HostedWebApplication.For("004_MockingBirdSimulatorInterceptors/web");
+        private readonly HostedWebApplication web = HostedWebApplication.For("MockingBird.Simulator.Interceptors.Classic/web");
 
         private string Call(string operation, string b, string endpoint = "Calculator")
         {

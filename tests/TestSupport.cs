@@ -38,7 +38,7 @@ namespace MockingBird.Tests
                 }
                 RepositoryRoot = repositoryRoot;
                 workingRoot = Path.Combine(Path.GetTempPath(), "mockingbird-tests-" + Guid.NewGuid().ToString("N"));
-                foreach (string folder in new[] { "config", "004_MockingBirdSimulatorInterceptors/web", "011_MockingBirdWebApplication/web", "011_MockingBirdWebApplication/endpoints" })
+                foreach (string folder in new[] { "config", "MockingBird.Simulator.Interceptors.Classic/web", "MockingBird.Web.Application/web", "MockingBird.Web.Application/endpoints" })
                 {
                     CopyFolder(Path.Combine(repositoryRoot, folder), Path.Combine(workingRoot, folder));
                 }

@@ -27,9 +27,9 @@ namespace MockingBird.Tests
             if (host == null)
             {
                 TestSupport.UseWorkingCopy();
-                host = WcfDomain.Create("005_MockingBirdSimulatorInterceptors/app.config");
+                host = WcfDomain.Create("MockingBird.Simulator.Interceptors.Wcf.SimulatorHost/app.config");
                 host.OpenHost();
-                tester = WcfDomain.Create("007_MockingBirdSimulatorInterceptors/app.config");
+                tester = WcfDomain.Create("MockingBird.Simulator.Interceptors.Wcf.SimulatorTester/app.config");
             }
         }
 

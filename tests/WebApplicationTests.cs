@@ -7,11 +7,11 @@ using Xunit;
 namespace MockingBird.Tests
 {
     /// <summary>
-    /// The older engine (002) behind its own web handler (011).
+    /// The older engine (MockingBird.Engine.Framework) behind its own web handler (MockingBird.Web.Application).
     /// </summary>
     public class WebApplicationTests
     {
-        private readonly HostedWebApplication web = HostedWebApplication.For("011_MockingBirdWebApplication/web");
+        private readonly HostedWebApplication web = HostedWebApplication.For("MockingBird.Web.Application/web");
 
         private XmlElement Call(string operation, string b, string contentType = "text/xml; charset=utf-8", string soapAction = null)
         {
@@ -56,7 +56,7 @@ namespace MockingBird.Tests
             HandlerConfiguration Load()
             {
                 XmlDocument file = new XmlDocument();
-                file.Load("011_MockingBirdWebApplication/endpoints/Calculator/config/Calculator.config");
+                file.Load("MockingBird.Web.Application/endpoints/Calculator/config/Calculator.config");
                 return (HandlerConfiguration)XmlHelper.Deserialize(file, typeof(HandlerConfiguration), "urn:mockingbird.engine.business.configuration:handlerconfiguration");
             }
 
