@@ -56,9 +56,9 @@ namespace MockingBird.Simulator.Framework
             EndpointFullName = Uri.Segments[Uri.Segments.Length-1];
             EndpointName = Path.GetFileNameWithoutExtension(EndpointFullName);
             HttpHeaders = new NameValueCollection();
-            foreach (var key in context.Request.Headers.Keys)
+            foreach (string key in context.Request.Headers.Keys)
             {
-                HttpHeaders.Add((string)key, context.Request.Headers.Get((string)key));
+                HttpHeaders.Add(key, context.Request.Headers.Get(key));
             }
             // This is the raw header, so it may still carry quotes. The inference engine strips
             // them.
@@ -105,10 +105,7 @@ namespace MockingBird.Simulator.Framework
         private void GetRequestMessage(HttpContext context)
         {
             StreamReader sr = new StreamReader(context.Request.InputStream, Encoding.UTF8);
-            // Encoding the text to UTF-8 and decoding it again gives back the same string, so
-            // RequestMessage is simply the UTF-8 body.
-            byte[] msg = Encoding.UTF8.GetBytes(sr.ReadToEnd());
-            RequestMessage = Encoding.UTF8.GetString(msg, 0, msg.Length);
+            RequestMessage = sr.ReadToEnd();
         }
         // HTTP specific
 
@@ -127,10 +124,7 @@ namespace MockingBird.Simulator.Framework
                 // LoadXml throw.
                 XmlNodeList nodeList = xDoc.SelectNodes("//*[local-name()='Body']");
                 xDocOut.LoadXml(nodeList[0].InnerXml);
-                if (xDocOut != null)
-                {
-                    RequestRootElementName = xDocOut.DocumentElement.Name.ToString();
-                }
+                RequestRootElementName = xDocOut.DocumentElement.Name;
             }
         }
 

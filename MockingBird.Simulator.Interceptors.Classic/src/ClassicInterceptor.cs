@@ -87,9 +87,7 @@ namespace MockingBird.Simulator.Interceptors.Classic
 
             try
             {
-                var resultResponse = Distributor.ProcessRequest(ExecContext);
-                
-                ExecContext.ResponseMessage = resultResponse;
+                ExecContext.ResponseMessage = Distributor.ProcessRequest(ExecContext);
                 
                 ConstructHttpResponse(context);
             }

@@ -429,10 +429,7 @@ namespace MockingBird.Studio.UI
             // The combo shows RequestRootElementOperationMap as "RequestRootElementMap".
             this.inferenceStrategy = (OperationInferenceStrategy)Enum.Parse(typeof(OperationInferenceStrategy), cboOperationInference.Text.Replace("RootElementMap", "RootElementOperationMap"));
             cfg.ControlSettings.OperationInferenceStrategy = this.inferenceStrategy;
-            cfg.RequestRootElementOperationMap = new List<OperationMapEntryType>();
-            // The lists built during generation replace the empty ones created just above.
             cfg.RequestRootElementOperationMap = requestRootMap;
-            cfg.Operations = new List<OperationType>();
             cfg.Operations = operationMap;
             return cfg;
         }

@@ -38,9 +38,7 @@ namespace MockingBird.Xml.XIG
 		{
 			this.InitGenerator (schemaSet, rootElementQName);
 
-			XmlDocument generatedInstance = this.CreateInstanceDocument ();
-
-			return generatedInstance;
+			return this.CreateInstanceDocument ();
 		}
 
 		public XmlDocument GenerateInstance(XmlSchema schema, XmlQualifiedName rootElement)
@@ -93,7 +91,7 @@ namespace MockingBird.Xml.XIG
 			MemoryStream stream = new MemoryStream ();
 			XmlDocument retVal = new XmlDocument ();
 
-			XmlWriter xmlWriter = XmlTextWriter.Create (stream);
+			XmlWriter xmlWriter = XmlWriter.Create (stream);
 
 			try {
 				this.generator.WriteXml (xmlWriter);
@@ -107,11 +105,7 @@ namespace MockingBird.Xml.XIG
 				stream.Seek (0, SeekOrigin.Begin);
 				retVal.Load( stream );
 			}
-			catch (Exception exc) {
-				throw exc;
-			}
 			finally{
-				stream.Close ();
 				stream.Dispose ();
 			}
 

@@ -50,7 +50,6 @@ namespace MockingBird.Common.Infrastructure.Soap
                 "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">" +
                 "<soap:Body>";
             string endPart = "</soap:Body>" + "</soap:Envelope>";
-            string innerPart = "";
 
             XmlDocument doc = new XmlDocument();
             // Without a resolver, a DTD or external entity named in the body file is not fetched
@@ -59,16 +58,15 @@ namespace MockingBird.Common.Infrastructure.Soap
             doc.Load(inputFile);
             // Only the root element is kept, so an XML declaration or comments outside it in the
             // file never reach the envelope.
-            innerPart = doc.DocumentElement.OuterXml;
+            string innerPart = doc.DocumentElement.OuterXml;
 
             soapRequest = beginPart + innerPart + endPart;
         }
 
         private HttpWebRequest MakeHttpRequest()
         {
-            HttpWebRequest soapWebRequest = null;
             Uri u = new Uri(url);
-            soapWebRequest = (HttpWebRequest)HttpWebRequest.Create(u);
+            HttpWebRequest soapWebRequest = (HttpWebRequest)WebRequest.Create(u);
             soapWebRequest.Headers.Add("SOAPAction", soapAction);
             // The body is encoded as UTF-8 while the content type names no charset.
             Byte[] bytes = System.Text.Encoding.UTF8.GetBytes(soapRequest);
@@ -88,27 +86,14 @@ namespace MockingBird.Common.Infrastructure.Soap
 
         private string SaveResponseToString(HttpWebRequest httpRequest)
         {
-            string result = null;
-            try
-            {
-                // An HTTP error status such as a SOAP fault surfaces here as a WebException
-                // instead of returning text.
-                HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse();
-                //Save the response to a local byte array
-                Stream receivedStream = httpResponse.GetResponseStream();
-                StreamReader readStream = new StreamReader(receivedStream, Encoding.UTF8);
-
-                // This round trip through UTF-8 bytes gives back the same text that ReadToEnd
-                // returned.
-                Byte[] receiveBytes = Encoding.UTF8.GetBytes(readStream.ReadToEnd());
-                result = Encoding.UTF8.GetString(receiveBytes, 0, receiveBytes.Length);
-                // Closing the response also closes its stream and frees the connection.
-                httpResponse.Close();
-            }
-            catch (WebException wex)
-            {
-                throw wex;
-            }
+            // An HTTP error status such as a SOAP fault surfaces here as a WebException
+            // instead of returning text.
+            HttpWebResponse httpResponse = (HttpWebResponse)httpRequest.GetResponse();
+            Stream receivedStream = httpResponse.GetResponseStream();
+            StreamReader readStream = new StreamReader(receivedStream, Encoding.UTF8);
+            string result = readStream.ReadToEnd();
+            // Closing the response also closes its stream and frees the connection.
+            httpResponse.Close();
             return result;
         }
         #endregion

@@ -174,9 +174,7 @@ namespace MockingBird.Engine.Framework.Configuration
             ResponseType response = null; //default response:might well be a soap fault
 
             XPathBasedResponsesType xRespType = (XPathBasedResponsesType)operation.Item;
-            List<XPathBasedResponseType> list = new List<XPathBasedResponseType>();
-            list = xRespType.XPathBasedResponse;
-            foreach (XPathBasedResponseType xPathResponse in list)
+            foreach (XPathBasedResponseType xPathResponse in xRespType.XPathBasedResponse)
             {
                 //we know the xpath expression for this response
                 success = IsSuccessfulEvaluation(xPathResponse.Expression, xPathResponse.Result, xDoc);
@@ -265,10 +263,8 @@ namespace MockingBird.Engine.Framework.Configuration
             ResponseType response = null;
 
             XPathBasedResponsesType xpathResponses = (XPathBasedResponsesType)operation.Item;
-            List<XPathBasedResponseType> xpathResponseList = new List<XPathBasedResponseType>();
-            xpathResponseList = xpathResponses.XPathBasedResponse;
 
-            foreach (XPathBasedResponseType xpathResponse in xpathResponseList)
+            foreach (XPathBasedResponseType xpathResponse in xpathResponses.XPathBasedResponse)
             {
 
                 response = xpathResponse.Response;

@@ -466,7 +466,7 @@ namespace MockingBird.Engine.Framework.Handlers
             logger.Log("BasicSoapMessageHandler:ExecuteFileBasedResponse()");
             
             // For example, "C:\mb\Calc\responses" plus "Add.xml" gives the full response path.
-            responseRoot = @endpointsRoot + @"\" + context.EndpointName + @"\responses";
+            responseRoot = endpointsRoot + @"\" + context.EndpointName + @"\responses";
             responseFileName = Path.Combine(responseRoot, responseFileName);
            
             responseBuilder = new ResponseBuilder(ResponseFileName, logger);

@@ -162,9 +162,7 @@ namespace MockingBird.Simulator.Framework.Configuration
         /// </summary>
         public bool IsOneWay(string operationName)
         {
-            OperationType oper = Find(operationName);
-            if (oper.ResponseStrategy == ResponseStrategyType.None) { return true; }
-            return false;
+            return Find(operationName).ResponseStrategy == ResponseStrategyType.None;
         }
 
         /// <summary>
@@ -172,8 +170,7 @@ namespace MockingBird.Simulator.Framework.Configuration
         /// </summary>
         public OperationType Find(string operationName)
         {
-            var operation = ConfigurationData.Operations.Find(op => op.Name.Equals(operationName));
-            return operation;
+            return ConfigurationData.Operations.Find(op => op.Name.Equals(operationName));
         }
 
         /// <summary>
@@ -182,8 +179,7 @@ namespace MockingBird.Simulator.Framework.Configuration
         /// </summary>
         public OperationType FindFromSoapAction(string soapAction)
         {
-            var operation = ConfigurationData.Operations.Find(op => (!string.IsNullOrEmpty(op.SoapAction) && op.SoapAction.Equals(soapAction)));
-            return operation;
+            return ConfigurationData.Operations.Find(op => !string.IsNullOrEmpty(op.SoapAction) && op.SoapAction.Equals(soapAction));
         }
 
         /// <summary>
@@ -201,21 +197,15 @@ namespace MockingBird.Simulator.Framework.Configuration
         /// </summary>
         public ResponseType GetXPathResponse(OperationType operation, XmlDocument xDoc)
         {
-            bool result = false;
-            ResponseType resp = null;
             XPathBasedResponsesType responses = (XPathBasedResponsesType)operation.Item;
-            List<XPathBasedResponseType> candidateResponses = new List<XPathBasedResponseType>();
-            candidateResponses = responses.XPathBasedResponse;
-            foreach (var candidate in candidateResponses)
+            foreach (var candidate in responses.XPathBasedResponse)
             {
-                result = xDoc.IsSuccessfulEvaluation(candidate.Expression, candidate.Result);
-                if (result == true)
+                if (xDoc.IsSuccessfulEvaluation(candidate.Expression, candidate.Result))
                 {
-                    resp = candidate.Response;
-                    break;
+                    return candidate.Response;
                 }
             }
-            return resp;
+            return null;
         }
 
         /// <summary>
@@ -224,10 +214,9 @@ namespace MockingBird.Simulator.Framework.Configuration
         /// </summary>
         private bool DoStructuralValidation()
         {
-            var schemaFolder = appConfiguration.ConfigSchemaFilesLocation;
-            schemaFolder = Path.Combine(schemaFolder, "HandlerConfiguration.xsd");
+            var schemaFile = Path.Combine(appConfiguration.ConfigSchemaFilesLocation, "HandlerConfiguration.xsd");
             XDocument xDoc = XmlHelper.SerializeToXDocument(this.ConfigurationData, typeof(HandlerConfiguration), null);
-            var result = SchemaValidator.ValidateXml(xDoc, schemaFolder);
+            var result = SchemaValidator.ValidateXml(xDoc, schemaFile);
             // Replaces the list rather than appending, so errors from an earlier Validate call are
             // dropped.
             ValidationErrors = SchemaValidator.ValidationErrors;
@@ -288,9 +277,7 @@ namespace MockingBird.Simulator.Framework.Configuration
         private void ValidateXPathReponsesOperation(OperationType operation)
         {
             XPathBasedResponsesType responses = (XPathBasedResponsesType)operation.Item;
-            List<XPathBasedResponseType> candidateResponses = new List<XPathBasedResponseType>();
-            candidateResponses = responses.XPathBasedResponse;
-            foreach (var item in candidateResponses)
+            foreach (var item in responses.XPathBasedResponse)
             {
                 ValidateResponse(operation.Name, item.Response, ResponseStrategyType.XPath.ToString());
             }

@@ -63,11 +63,8 @@ namespace MockingBird.Simulator.Framework.Persistence
         /// </summary>
         protected void BuildWorkingFileName(string prefix)
         {
-            string dateTimeString;
-            string fileName;
-            DateTime currentDateTime = DateTime.Now;
-            dateTimeString = currentDateTime.ToString("yyyyMMdd_hhmmssfff");
-            fileName = $"{context.EndpointName}_{dateTimeString}_{Guid.NewGuid().ToString()}.{"xml"}";
+            string dateTimeString = DateTime.Now.ToString("yyyyMMdd_hhmmssfff");
+            string fileName = $"{context.EndpointName}_{dateTimeString}_{Guid.NewGuid()}.xml";
             workingFileName = Path.Combine(workingFolder, fileName);
         }
 

@@ -16,10 +16,7 @@ namespace MockingBird.Studio.UI.Helpers
         {
             IMetadataDiscovery metadata = new MetadataDiscovery();
             ServiceDefinitionImporter importer = new ServiceDefinitionImporter(metadata);
-            // This empty definition is replaced by the importer's result right away.
-            ServiceDefinition sd = new ServiceDefinition();
-            sd = importer.Import(url);
-            return sd;
+            return importer.Import(url);
         }
 
     }
