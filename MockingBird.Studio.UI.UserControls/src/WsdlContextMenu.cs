@@ -61,13 +61,13 @@ namespace MockingBird.Studio.UI.UserControls
             currentItemName = associatedItemName;
 
             MenuItems = new List<WsdlContextMenuItem>();
-            WsdlContextMenuItem temp;
+            WsdlContextMenuItem menuItem;
             //Load each command in the collection
             foreach(CommandAction command in commands)
             {
                 // Every item gets the same fixed size of 220 by 26 pixels.
-                temp = new WsdlContextMenuItem(command, new Size(220, 26));
-                MenuItems.Add(temp);                
+                menuItem = new WsdlContextMenuItem(command, new Size(220, 26));
+                MenuItems.Add(menuItem);                
             }
 
             // The old items are removed before the new ones are added, so entries from the

@@ -115,9 +115,8 @@ namespace MockingBird.Studio.UI
         /// </returns>
         private static WsdlDocumentCommands GetWsdlCommands()
         {
-            WsdlDocumentCommands tv = new WsdlDocumentCommands();
+            WsdlDocumentCommands commands = new WsdlDocumentCommands();
             #region GENERATE CONFIGURATION
-            tv.ServiceCommands = new List<CommandAction>();
             // The same constant serves as command name, display text and action, so the switch in
             // ProcessCommandActions matches on it.
             CommandAction generateConfiguration = new
@@ -127,9 +126,9 @@ namespace MockingBird.Studio.UI
                     DisplayName = GENERATE_DEFAULT,
                     Action = GENERATE_DEFAULT
                 };
-            tv.ServiceCommands.Add(generateConfiguration);
+            commands.ServiceCommands.Add(generateConfiguration);
             #endregion GENERATE CONFIGURATION
-            return tv;
+            return commands;
         }
         /// <summary>
         /// Processes the command actions.
