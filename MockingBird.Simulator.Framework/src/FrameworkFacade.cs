@@ -21,7 +21,7 @@ namespace MockingBird.Simulator.Framework
         /// </summary>
         public static Message ProcessRequest(Message message, bool isResponseRequired)
         {
-            DependencyResolver.ConfigurationFile = ConfigurationManager.AppSettings["mockingbird_configuration_folder"];
+            DependencyResolver.ConfigurationFolder = ConfigurationManager.AppSettings["mockingbird_configuration_folder"];
             DependencyResolver.ConfigureDefaultContainer();
             ApplicationConfiguration appConfig = new ApplicationConfiguration(DependencyResolver.DefaultContainer.Resolve<IConfigurationDataProvider>());
 

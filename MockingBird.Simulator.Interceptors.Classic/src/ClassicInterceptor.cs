@@ -135,10 +135,10 @@ namespace MockingBird.Simulator.Interceptors.Classic
         {
             Trace.WriteLine("Initializing dependencies");
 
-            DependencyResolver.ConfigurationFile =
+            DependencyResolver.ConfigurationFolder =
                 System.Configuration.ConfigurationManager.AppSettings["mockingbird_configuration_folder"];
 
-            Trace.WriteLine("Unity config file path : " + DependencyResolver.ConfigurationFile);
+            Trace.WriteLine("Unity config file path : " + DependencyResolver.ConfigurationFolder);
 
             Trace.WriteLine("Configuring default container");
 

@@ -7,7 +7,7 @@ namespace MockingBird.Common.Infrastructure.DependencyResolution
 {
     /// <summary>
     /// Keeps one Unity container and applies to it the registrations of unity.config in the
-    /// ConfigurationFile folder: each &lt;container&gt; element (the one without a name is the
+    /// ConfigurationFolder: each &lt;container&gt; element (the one without a name is the
     /// default) lists &lt;register type=".." mapTo=".."/&gt; by assembly-qualified name.
     /// Instances registered on the container earlier stay.
     /// </summary>
@@ -15,7 +15,7 @@ namespace MockingBird.Common.Infrastructure.DependencyResolution
     {
         private const string RegistrationsFileName = "unity.config";
 
-        public static string ConfigurationFile { get; set; }
+        public static string ConfigurationFolder { get; set; }
 
         public static IUnityContainer DefaultContainer { get; } = new UnityContainer();
 
@@ -27,7 +27,7 @@ namespace MockingBird.Common.Infrastructure.DependencyResolution
         public static void ConfigureDefaultContainer(string containerName)
         {
             XmlDocument xDoc = new XmlDocument();
-            xDoc.Load(Path.Combine(ConfigurationFile, RegistrationsFileName));
+            xDoc.Load(Path.Combine(ConfigurationFolder, RegistrationsFileName));
             foreach (XmlElement container in xDoc.DocumentElement.SelectNodes("container"))
             {
                 if (container.GetAttribute("name") != containerName)
